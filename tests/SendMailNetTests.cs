@@ -35,11 +35,11 @@ public class SendMailNetTests
             CancellationToken cancellationToken) => Task.FromResult(user == "mailer" && password == "secret");
     }
 
-    const string Host = "127.0.0.1";
+    const string Host = "127.0.0.1", From = "from@example.com";
 
     static SendMailNetTests()
     {
-        var options = new SmtpServerOptionsBuilder().ServerName("localhost")
+        var options = new SmtpServerOptionsBuilder()
             .Endpoint(endpoint => endpoint.Port(25).AllowUnsecureAuthentication(true)).Build();
         var services = new SmtpServer.ComponentModel.ServiceProvider();
         services.Add(new Store());
@@ -51,10 +51,10 @@ public class SendMailNetTests
     public void MailArrivesWithFromToSubjectAndBody()
     {
         var mail = new SendMailNet();
-        Assert.True(mail.Send(Host, "from@example.com", "a@example.com,b@example.com", "Greeting", "Hello there", null, null));
+        Assert.True(mail.Send(Host, From, "a@example.com,b@example.com", "Greeting", "Hello there", null, null));
         Assert.Equal("", mail.LastError);
         Mail got = Mails.Last();
-        Assert.Equal("from@example.com", got.From);
+        Assert.Equal(From, got.From);
         Assert.Equal("a@example.com,b@example.com", got.To);
         Assert.Contains("Subject: Greeting", got.Text);
         Assert.Contains("Hello there", got.Text);
@@ -64,9 +64,9 @@ public class SendMailNetTests
     public void SignsInOnlyWhenAUserNameIsGiven()
     {
         var mail = new SendMailNet();
-        Assert.True(mail.Send(Host, "from@example.com", "a@example.com", "s", "b", "mailer", "secret"));
+        Assert.True(mail.Send(Host, From, "a@example.com", "s", "b", "mailer", "secret"));
         Assert.Equal("mailer", Mails.Last().User);
-        Assert.True(mail.Send(Host, "from@example.com", "a@example.com", "s", "b", "   ", "secret"));
+        Assert.True(mail.Send(Host, From, "a@example.com", "s", "b", "   ", "secret"));
         Assert.Null(Mails.Last().User);
     }
 
@@ -74,9 +74,9 @@ public class SendMailNetTests
     public void FailureReturnsFalseWithLastErrorUntilTheNextSuccess()
     {
         var mail = new SendMailNet();
-        Assert.False(mail.Send("", "from@example.com", "a@example.com", "s", "b", null, null));
+        Assert.False(mail.Send("", From, "a@example.com", "s", "b", null, null));
         Assert.NotEqual("", mail.LastError);
-        Assert.True(mail.Send(Host, "from@example.com", "a@example.com", "s", "b", null, null));
+        Assert.True(mail.Send(Host, From, "a@example.com", "s", "b", null, null));
         Assert.Equal("", mail.LastError);
     }
 }

@@ -27,11 +27,10 @@ namespace UserControlWithEvents {
             var bytes = new byte[System.Runtime.InteropServices.Marshal.SizeOf(NMH)];
             var buffer = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             Marshal.StructureToPtr(NMH, buffer.AddrOfPinnedObject(), true);
-            // The address is cut to 32 bits, so this only works in a 32-bit process.
-            uint BufferPtr = (uint)(int)buffer.AddrOfPinnedObject();
+            System.IntPtr BufferPtr = buffer.AddrOfPinnedObject();
             // 0x004E is WM_NOTIFY; SendMessage blocks until the parent has handled it, so the
             // pinned buffer stays valid for the whole call.
-            Result_ = Win32_CLR_API.SendMessage(hWndParent, 0x004E, (uint)NMH.hdr.idFrom, (uint)BufferPtr);
+            Result_ = Win32_CLR_API.SendMessage(hWndParent, 0x004E, (uint)NMH.hdr.idFrom, BufferPtr);
             // Free only after SendMessage returns; the parent reads the struct from this memory.
             buffer.Free();
         }
@@ -67,7 +66,7 @@ namespace UserControlWithEvents {
     public static class Win32_CLR_API
     {
         [DllImport("user32.dll")]
-        public static extern int SendMessage(int hWnd, uint msg, uint wParam, uint lParam);
+        public static extern int SendMessage(int hWnd, uint msg, uint wParam, System.IntPtr lParam);
         [DllImport("user32.dll")]
         public static extern int GetParent(int hWnd);
         [DllImport("user32.dll")]
