@@ -47,6 +47,7 @@ class SendMailNet
 
             client.Send(from, recipients, subject, body);
 
+            client.Dispose();
             client = null;
         
             return true;
@@ -57,6 +58,7 @@ class SendMailNet
            // instead of throwing.
            this.sLastError = ex.Message;
            
+           client.Dispose();
            client = null;
            return false;
         }
