@@ -43,7 +43,7 @@ class SendMailNet
             username  = username.Trim();
 
             if (username.Length > 0)
-                client.Credentials = (System.Net.ICredentialsByHost)new System.Net.NetworkCredential(username, password);
+                client.Credentials = new System.Net.NetworkCredential(username, password);
 
             client.Send(from, recipients, subject, body);
 
