@@ -24,13 +24,12 @@ namespace UserControlWithEvents {
             NMH.szParam = szParam;
             hWndParent = Win32_CLR_API.GetParent(NMH.hdr.hwndFrom);
 
-            var bytes = new byte[System.Runtime.InteropServices.Marshal.SizeOf(NMH)];
+            var bytes = new byte[Marshal.SizeOf(NMH)];
             var buffer = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             Marshal.StructureToPtr(NMH, buffer.AddrOfPinnedObject(), true);
-            System.IntPtr BufferPtr = buffer.AddrOfPinnedObject();
             // 0x004E is WM_NOTIFY; SendMessage blocks until the parent has handled it, so the
             // pinned buffer stays valid for the whole call.
-            Result_ = Win32_CLR_API.SendMessage(hWndParent, 0x004E, (uint)NMH.hdr.idFrom, BufferPtr);
+            Result_ = Win32_CLR_API.SendMessage(hWndParent, 0x004E, (uint)NMH.hdr.idFrom, buffer.AddrOfPinnedObject());
             // Free only after SendMessage returns; the parent reads the struct from this memory.
             buffer.Free();
         }
